@@ -188,7 +188,7 @@ internal partial class Module1
 		{
 			return result;
 		}
-		*offset = *offset + 1;
+		*offset = *offset + 4;
 		return PluginError.SUCCESS;
 	}
 
@@ -232,7 +232,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int MarkIControllerWrite(MarkIController* _this, sbyte* buf, int size)
 	{
-		return hid_write(*(int*)((byte*)_this + 104), (byte*)buf, (uint)size);
+		return hid_write((hid_device_*)(*(int*)((byte*)_this + 104)), (byte*)buf, (uint)size);
 	}
 
 	internal static unsafe void MarkIControllerLog(MarkIController* _this, sbyte* log)
@@ -681,7 +681,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)((byte*)_this + 80));
 		if (num != 0U)
 		{
-			_lock_file(num);
+			_lock_file((_iobuf*)num);
 		}
 	}
 
@@ -690,7 +690,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)((byte*)_this + 80));
 		if (num != 0U)
 		{
-			_unlock_file(num);
+			_unlock_file((_iobuf*)num);
 		}
 	}
 

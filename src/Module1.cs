@@ -413,6 +413,15 @@ internal partial class Module1 {
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int fsetpos(_iobuf* p0, long* p1);
 
+    /// <summary>
+    /// Opens a C file for a file buffer. The C++ open mode (in 1, out 2, ate 4, app 8, trunc 16,
+    /// binary 32) chooses the fopen mode. Returns null when the file does not open.
+    /// </summary>
+    [DllImport("?_Fiopen@std@@YAPAU_iobuf@@PBDHH@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe _iobuf* _Fiopen(sbyte* p0, int p1, int p2);
+
     [DllImport("_amsg_exit@4", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
