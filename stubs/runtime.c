@@ -4,6 +4,7 @@
  * and Program.dll.config maps each import library to it. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
+#include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <string.h>
@@ -50,11 +51,12 @@ void delete(void *pointer)
 	}
 }
 
-/* kernel32's Sleep, in milliseconds. */
+/* kernel32's Sleep, in milliseconds; a signal (the runtime's own, for one) does not cut it short. */
 void Sleep(unsigned int milliseconds)
 {
 	struct timespec time = { milliseconds / 1000, (long)(milliseconds % 1000) * 1000000L };
-	nanosleep(&time, NULL);
+	while (nanosleep(&time, &time) != 0 && errno == EINTR)
+		continue;
 }
 
 /* A C file as Module1 holds it: a block below 2 GiB that holds glibc's FILE. The functions below
