@@ -403,6 +403,20 @@ internal partial class Module1
 	}
 
 	/// <summary>
+	/// Opens the first Mark I and keeps its handle at 104; where none is attached, the handle is 0.
+	/// </summary>
+	internal static unsafe PluginError MarkIControllerOpen(MarkIController* _this)
+	{
+		hid_device_* device = hid_open(MarkIController.VendorId, MarkIController.ProductId, null);
+		*(int*)((byte*)_this + 104) = (int)device;
+		if (device == null)
+		{
+			return PluginError.DEVICE_NOT_FOUND;
+		}
+		return PluginError.SUCCESS;
+	}
+
+	/// <summary>
 	/// Writes the low size bytes of value, little-endian, at byte offset of the 65-byte output
 	/// report at 108. Where they would run past the report, nothing is written.
 	/// </summary>

@@ -472,11 +472,12 @@ internal partial class Module1 {
     internal static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
 
     /// <summary>
-    /// Has no DllImport: with MethodImplOptions.Unmanaged the body is native code linked into this
-    /// same mixed-mode image. PreserveSig passes the int return through as-is, and no marshaling is
+    /// Bound to the hidapi library by its DllImport.
+    /// PreserveSig passes the int return through as-is, and no marshaling is
     /// applied to the pointers. Returns the byte count written or -1. The first byte of the buffer
     /// is the report ID, so a 64-byte report is sent as 65 bytes.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int hid_write(hid_device_* p0, byte* p1, uint p2);
@@ -485,6 +486,7 @@ internal partial class Module1 {
     /// The length is counted in wide characters, not bytes, and includes the terminator. C# char is
     /// 16 bits, matching wchar_t on Windows. Returns 0 on success and -1 on failure.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int hid_get_serial_number_string(hid_device_* p0, char* p1, uint p2);
@@ -503,6 +505,7 @@ internal partial class Module1 {
     /// pointer is non-null. Returns null when no device opens, so check the result before passing
     /// it on.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe hid_device_* hid_open(ushort p0, ushort p1, char* p2);
@@ -516,6 +519,7 @@ internal partial class Module1 {
     /// Releases the handle. It must not be used again afterwards, and each successful open needs
     /// exactly one close.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void hid_close(hid_device_* p0);
@@ -563,6 +567,7 @@ internal partial class Module1 {
     /// Frees the whole list returned by hid_enumerate. Entries and strings read from it become
     /// invalid once this returns.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void hid_free_enumeration(hid_device_info* p0);
@@ -571,6 +576,7 @@ internal partial class Module1 {
     /// Returns a linked list that the caller owns, or null when nothing matches. Zero for both IDs
     /// matches every device.
     /// </summary>
+    [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe hid_device_info* hid_enumerate(ushort p0, ushort p1);

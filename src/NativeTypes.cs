@@ -146,11 +146,15 @@ internal struct Pinout
 }
 
 /// <summary>
-/// The hid device handle at 104, then the 65-byte output report at 108.
+/// The hid device handle at 104, then the 65-byte output report at 108. The board's USB ids are
+/// this project's own choice: no published ones are known here.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 176)]
 internal struct MarkIController
 {
+	internal const ushort VendorId = 0x4D49;
+	internal const ushort ProductId = 0x0001;
+
 	internal enum Command
 	{
 		STOP_ALL
