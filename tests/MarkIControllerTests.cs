@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using EiOutputPluginInterface;
 using Xunit;
 
@@ -28,5 +31,40 @@ public unsafe class MarkIControllerTests
 		Assert.Equal(65, offset);
 		byte* report = (byte*)controller + 108;
 		Assert.Equal(new byte[] { 7, 1, 2, 0 }, new[] { report[62], report[63], report[64], report[65] });
+	}
+
+	[Fact]
+	public void StopAllReachesTheOpenedBoardAsOneReport()
+	{
+		string log = Path.GetTempFileName();
+		Environment.SetEnvironmentVariable("MARKI_DEVICE_LOG", log);
+		MarkIController* controller = Controller();
+		Assert.Equal(PluginError.SUCCESS, Module1.MarkIControllerOpen(controller));
+		Assert.Equal(PluginError.SUCCESS, Module1.MarkIControllerStopAll(controller));
+		string[] report = File.ReadAllText(log).TrimEnd('\n').Split(' ');
+		Assert.Equal(65, report.Length);
+		Assert.Equal("ff", report[3]);
+		report[3] = "00";
+		Assert.All(report, value => Assert.Equal("00", value));
+	}
+
+	[Fact]
+	public void StopAllFailsWithoutAnOpenedBoard()
+	{
+		Assert.Equal(PluginError.DEVICE_WRITE_FAILED, Module1.MarkIControllerStopAll(Controller()));
+	}
+
+	[Fact]
+	public void WaitCountsStepsAndReportsThemOnlyWhenNotCalculating()
+	{
+		MarkIController* controller = Controller();
+		Progress* progress = (Progress*)Module1.@new(4U);
+		Stopwatch watch = Stopwatch.StartNew();
+		Assert.Equal(3, Module1.MarkIControllerWait(controller, 2500, progress, true));
+		Assert.Equal(0, *(int*)progress);
+		Assert.True(watch.ElapsedMilliseconds < 1000);
+		Assert.Equal(3, Module1.MarkIControllerWait(controller, 2500, progress, false));
+		Assert.Equal(3, *(int*)progress);
+		Assert.True(watch.ElapsedMilliseconds >= 2500);
 	}
 }
