@@ -58,9 +58,10 @@ public unsafe class StandardLibraryTests
 	public void PushBackGrowsAndRereadsItsOwnElementAfterMoving()
 	{
 		std.IntVector* vector = Module1.IntVectorConstruct((std.IntVector*)Module1.@new(12U));
-		for (int i = 0; i < 10 || *(int*)((byte*)vector + 4) != *(int*)((byte*)vector + 8); i++)
+		int* value = (int*)Module1.@new(4U);
+		for (*value = 0; *value < 10 || *(int*)((byte*)vector + 4) != *(int*)((byte*)vector + 8); *value += 1)
 		{
-			Module1.IntVectorPushBack(vector, &i);
+			Module1.IntVectorPushBack(vector, value);
 		}
 		uint size = Module1.IntVectorSize(vector);
 		int block = *(int*)vector;
@@ -78,9 +79,9 @@ public unsafe class StandardLibraryTests
 	public void ClearKeepsTheBuffer()
 	{
 		std.OutputPointerVector* vector = Module1.OutputPointerVectorConstruct((std.OutputPointerVector*)Module1.@new(12U));
-		Output* output = null;
-		Module1.OutputPointerVectorPushBack(vector, &output);
-		Module1.OutputPointerVectorPushBack(vector, &output);
+		Output** output = (Output**)Module1.@new(8U);
+		Module1.OutputPointerVectorPushBack(vector, output);
+		Module1.OutputPointerVectorPushBack(vector, output);
 		int block = *(int*)vector;
 		int end = *(int*)((byte*)vector + 8);
 		Module1.OutputPointerVectorClear(vector);
