@@ -252,10 +252,12 @@ internal partial class Module1
 		StringTreeConstruct(_this, null, null);
 		std.StringSetInsertResult result;
 		std.StringSetIterator iterator;
-		*(int*)&iterator = *(int*)(*(int*)_Right);
-		while (*(int*)&iterator != *(int*)_Right)
+		std.StringSetIterator end;
+		*(int*)&iterator = *(int*)StringTreeLeftmost(_Right);
+		StringTreeEnd(_Right, &end);
+		while (StringSetIteratorNotEqual(&iterator, &end))
 		{
-			StringTreeInsertNoHint(_this, &result, false, StringSetIteratorValue(&iterator), NilNodeHint);
+			StringTreeInsert(_this, &result, StringSetIteratorValue(&iterator));
 			StringSetIteratorIncrement(&iterator);
 		}
 		return _this;
