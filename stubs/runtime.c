@@ -66,7 +66,12 @@ struct low_file {
 	FILE *file;
 };
 
-#define GLIBC(name) ((__typeof__(&name))dlsym(RTLD_NEXT, #name))
+/* glibc's function of that name, looked up once. */
+#define GLIBC(name) ({ \
+	static __typeof__(&name) glibc_##name; \
+	if (glibc_##name == NULL) \
+		glibc_##name = (__typeof__(&name))dlsym(RTLD_NEXT, #name); \
+	glibc_##name; })
 #define GLIBC_FILE(handle) (((struct low_file *)(handle))->file)
 
 /* std::_Fiopen: the C++ open mode (in 1, out 2, ate 4, app 8, trunc 16, binary 32) as an fopen
