@@ -253,7 +253,7 @@ internal partial class Module1
 		std.StringSetInsertResult result;
 		std.StringSetIterator iterator;
 		std.StringSetIterator end;
-		*(int*)&iterator = *(int*)StringTreeLeftmost(_Right);
+		StringSetIteratorConstruct(&iterator, *StringTreeLeftmost(_Right), null);
 		StringTreeEnd(_Right, &end);
 		while (StringSetIteratorNotEqual(&iterator, &end))
 		{

@@ -114,7 +114,7 @@ public unsafe class StandardLibraryTests
 	{
 		std.StringSetIterator* iterator = (std.StringSetIterator*)Module1.@new(8U);
 		std.StringSetIterator* end = iterator + 1;
-		*(int*)iterator = *(int*)Module1.StringTreeLeftmost((std.StringTree*)set);
+		Module1.StringSetIteratorConstruct(iterator, *Module1.StringTreeLeftmost((std.StringTree*)set), null);
 		Module1.StringTreeEnd((std.StringTree*)set, end);
 		string joined = "";
 		for (; Module1.StringSetIteratorNotEqual(iterator, end); Module1.StringSetIteratorIncrement(iterator))
