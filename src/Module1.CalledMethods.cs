@@ -358,14 +358,14 @@ internal partial class Module1
 	internal static unsafe std.CharConverter* GetCodecvtFacet(std.locale* _Loc)
 	{
 		std.locale.facet* facet = null;
-		bjw(&facet, _Loc);
+		_Getcat(&facet, _Loc);
 		return (std.CharConverter*)facet;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool CodecvtAlwaysNoconv(std.codecvt_base* _this)
 	{
-		return biw(_this);
+		return always_noconv(_this);
 	}
 
 	/// <summary>

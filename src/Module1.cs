@@ -210,7 +210,7 @@ internal partial class Module1 {
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool biw(codecvt_base* p0);
+    internal static extern unsafe bool always_noconv(codecvt_base* p0);
 
     [DllImport("?Init@ios_base@std@@SAXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -349,7 +349,7 @@ internal partial class Module1 {
     [DllImport("?_Getgloballocale@locale@std@@CAPAV_Locimp@12@XZ", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe uint bjw(locale.facet** p0, locale* p1);
+    internal static extern unsafe uint _Getcat(locale.facet** p0, locale* p1);
 
     /// <summary>
     /// Fills a structure with a 64-bit time field and a 32-bit size field. Returns 0 on success and

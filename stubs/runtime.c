@@ -155,7 +155,7 @@ int _stat64i32(const char *path, unsigned char *buffer)
 
 /* The codecvt<char, char> facet's _Getcat: a new converter where none is given, in category 2.
  * A char-to-char converter never converts. */
-unsigned int bjw(void **facet, const void *locale)
+unsigned int _Getcat(void **facet, const void *locale)
 {
 	(void)locale;
 	if (facet != NULL && *facet == NULL)
@@ -164,7 +164,7 @@ unsigned int bjw(void **facet, const void *locale)
 }
 
 /* codecvt_base::always_noconv */
-unsigned char biw(const void *converter)
+unsigned char always_noconv(const void *converter)
 {
 	(void)converter;
 	return 1;
