@@ -59,9 +59,9 @@ internal partial class Module1
 	internal static unsafe std.CharString* StringAssignFill(std.CharString* _this, uint _Count, sbyte _Ch)
 	{
 		sbyte* ptr = StringGrow(_this, _Count);
-		for (uint num = 0U; num < _Count; num += 1U)
+		for (uint index = 0U; index < _Count; index += 1U)
 		{
-			ptr[num] = _Ch;
+			ptr[index] = _Ch;
 		}
 		*(int*)((byte*)_this + 16) = (int)_Count;
 		ptr[_Count] = 0;
@@ -74,19 +74,19 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe std.BasicString* BasicStringAssign(std.BasicString* _this, std.BasicString* _Right, uint _Roff, uint _Count)
 	{
-		uint mysize = (uint)(*(int*)((byte*)_Right + 16));
-		uint num = mysize > _Roff ? mysize - _Roff : 0U;
-		if (_Count < num)
+		uint rightSize = (uint)(*(int*)((byte*)_Right + 16));
+		uint count = rightSize > _Roff ? rightSize - _Roff : 0U;
+		if (_Count < count)
 		{
-			num = _Count;
+			count = _Count;
 		}
-		sbyte* ptr = StringGrow((std.CharString*)_this, num);
-		if (num != 0U)
+		sbyte* ptr = StringGrow((std.CharString*)_this, count);
+		if (count != 0U)
 		{
-			memmove((void*)ptr, (void*)(StringPtr((std.CharString*)_Right) + _Roff), num);
+			memmove((void*)ptr, (void*)(StringPtr((std.CharString*)_Right) + _Roff), count);
 		}
-		*(int*)((byte*)_this + 16) = (int)num;
-		ptr[num] = 0;
+		*(int*)((byte*)_this + 16) = (int)count;
+		ptr[count] = 0;
 		return _this;
 	}
 
@@ -96,11 +96,11 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int StringCompare(std.CharString* _this, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
 	{
-		uint mysize = (uint)(*(int*)((byte*)_this + 16));
-		uint num = mysize > _Off ? mysize - _Off : 0U;
-		if (num < _N0)
+		uint size = (uint)(*(int*)((byte*)_this + 16));
+		uint rest = size > _Off ? size - _Off : 0U;
+		if (rest < _N0)
 		{
-			_N0 = num;
+			_N0 = rest;
 		}
 		int result = CompareChars(StringPtr(_this) + _Off, _Ptr, _N0 < _Count ? _N0 : _Count);
 		if (result != 0)
@@ -429,9 +429,9 @@ internal partial class Module1
 			return PluginError.REPORT_OVERFLOW;
 		}
 		byte* report = (byte*)_this + 108;
-		for (int num = 0; num < size; num++)
+		for (int index = 0; index < size; index++)
 		{
-			report[offset + num] = (byte)value;
+			report[offset + index] = (byte)value;
 			value >>= 8;
 		}
 		return PluginError.SUCCESS;
@@ -444,9 +444,9 @@ internal partial class Module1
 	internal static unsafe PluginError MarkIControllerSendCommand(MarkIController* _this, MarkIController.Command cmd, int dest, uint data)
 	{
 		byte* report = (byte*)_this + 108;
-		for (int num = 0; num < 65; num++)
+		for (int index = 0; index < 65; index++)
 		{
-			report[num] = 0;
+			report[index] = 0;
 		}
 		int offset = 1;
 		PluginError result = MarkIControllerWritePacket(_this, &offset, (byte)cmd, 0, (byte)dest, data);

@@ -11,13 +11,13 @@ internal partial class Module1
 	{
 		for (; _Count != 0U; _Count -= 1U)
 		{
-			byte b = (byte)(*_First1);
-			byte b2 = (byte)(*_First2);
-			if (b < b2)
+			byte left = (byte)(*_First1);
+			byte right = (byte)(*_First2);
+			if (left < right)
 			{
 				return -1;
 			}
-			if (b > b2)
+			if (left > right)
 			{
 				return 1;
 			}
@@ -52,15 +52,15 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int NotEof(int* _Meta)
 	{
-		int num = *_Meta;
+		int meta = *_Meta;
 		int result;
-		if (num == -1)
+		if (meta == -1)
 		{
 			result = 0;
 		}
 		else
 		{
-			result = num;
+			result = meta;
 		}
 		return result;
 	}
@@ -76,12 +76,12 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool ReadCharFromFile(sbyte* _Byte, _iobuf* _File)
 	{
-		int num = fgetc(_File);
-		if (num == -1)
+		int ch = fgetc(_File);
+		if (ch == -1)
 		{
 			return false;
 		}
-		*_Byte = (sbyte)num;
+		*_Byte = (sbyte)ch;
 		return true;
 	}
 
@@ -198,32 +198,32 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int MarkIControllerWait(MarkIController* _this, int ms, Progress* progress, [MarshalAs(UnmanagedType.U1)] bool calcProgress)
 	{
-		int num = 0;
+		int steps = 0;
 		while (ms > 0)
 		{
-			int num2;
+			int step;
 			if (ms >= 1000)
 			{
-				num2 = 1000;
+				step = 1000;
 			}
 			else
 			{
-				num2 = ms;
+				step = ms;
 			}
-			ms -= num2;
+			ms -= step;
 			// With calcProgress set, no sleep happens and no progress is reported; the steps are
 			// only counted.
 			if (!calcProgress)
 			{
-				Sleep((uint)num2);
+				Sleep((uint)step);
 				if (progress != null)
 				{
 					MarkIControllerReportProgress(_this, progress);
 				}
 			}
-			num++;
+			steps++;
 		}
-		return num;
+		return steps;
 	}
 
 	/// <summary>
@@ -258,7 +258,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int StringCompare(std.CharString* _this, std.CharString* _Right)
 	{
-		uint mysize = (uint)(*(int*)((byte*)_Right + 16));
+		uint rightSize = (uint)(*(int*)((byte*)_Right + 16));
 		sbyte* right;
 		if (16U <= (uint)(*(int*)((byte*)_Right + 20)))
 		{
@@ -268,7 +268,7 @@ internal partial class Module1
 		{
 			right = (sbyte*)_Right;
 		}
-		return StringCompare(_this, 0U, (uint)(*(int*)((byte*)_this + 16)), right, mysize);
+		return StringCompare(_this, 0U, (uint)(*(int*)((byte*)_this + 16)), right, rightSize);
 	}
 
 	/// <summary>
@@ -635,11 +635,11 @@ internal partial class Module1
 	internal static unsafe std.ByteBitset* ByteBitsetConstruct(std.ByteBitset* _this, ulong _Val)
 	{
 		ByteBitsetTidy(_this, 0U);
-		for (uint num = 0U; _Val != 0UL && num < 8U; num += 1U)
+		for (uint pos = 0U; _Val != 0UL && pos < 8U; pos += 1U)
 		{
 			if ((_Val & 1UL) != 0UL)
 			{
-				ByteBitsetSet(_this, num, true);
+				ByteBitsetSet(_this, pos, true);
 			}
 			_Val >>= 1;
 		}
@@ -678,19 +678,19 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void FileBufferLock(std.FileBuffer* _this)
 	{
-		uint num = (uint)(*(int*)((byte*)_this + 80));
-		if (num != 0U)
+		uint file = (uint)(*(int*)((byte*)_this + 80));
+		if (file != 0U)
 		{
-			_lock_file((_iobuf*)num);
+			_lock_file((_iobuf*)file);
 		}
 	}
 
 	internal static unsafe void FileBufferUnlock(std.FileBuffer* _this)
 	{
-		uint num = (uint)(*(int*)((byte*)_this + 80));
-		if (num != 0U)
+		uint file = (uint)(*(int*)((byte*)_this + 80));
+		if (file != 0U)
 		{
-			_unlock_file((_iobuf*)num);
+			_unlock_file((_iobuf*)file);
 		}
 	}
 
@@ -814,10 +814,10 @@ internal partial class Module1
 	{
 		if ((uint)(*(int*)((byte*)_Right + 20)) < 16U)
 		{
-			uint num = (uint)(*(int*)((byte*)_Right + 16) + 1);
-			if (num != 0U)
+			uint count = (uint)(*(int*)((byte*)_Right + 16) + 1);
+			if (count != 0U)
 			{
-				memmove((void*)_this, (void*)_Right, num);
+				memmove((void*)_this, (void*)_Right, count);
 			}
 		}
 		else
