@@ -86,7 +86,7 @@ internal partial class Module1 {
     [DllImport("??2@YAPAXI@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* @new(uint p0);
+    internal static extern unsafe void* @new(uint size);
 
     /// <summary>
     /// Gives the byte size of the storage that __CxxRegisterExceptionObject writes into. A smaller
@@ -123,7 +123,7 @@ internal partial class Module1 {
     [DllImport("??3@YAXPAX@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void delete(void* p0);
+    internal static extern unsafe void delete(void* block);
 
     [DllImport("__CxxExceptionFilter", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -150,7 +150,7 @@ internal partial class Module1 {
     [DllImport("memmove", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* memmove(void* p0, void* p1, uint p2);
+    internal static extern unsafe void* memmove(void* dest, void* src, uint count);
 
     [DllImport("__ExceptionPtrCopy", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -210,7 +210,7 @@ internal partial class Module1 {
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool always_noconv(codecvt_base* p0);
+    internal static extern unsafe bool always_noconv(codecvt_base* converter);
 
     [DllImport("?Init@ios_base@std@@SAXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -349,7 +349,7 @@ internal partial class Module1 {
     [DllImport("?_Getgloballocale@locale@std@@CAPAV_Locimp@12@XZ", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe uint _Getcat(locale.facet** p0, locale* p1);
+    internal static extern unsafe uint _Getcat(locale.facet** facet, locale* loc);
 
     /// <summary>
     /// Fills a structure with a 64-bit time field and a 32-bit size field. Returns 0 on success and
@@ -358,7 +358,7 @@ internal partial class Module1 {
     [DllImport("_stat64i32", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int _stat64i32(sbyte* p0, _stat64i32* p1);
+    internal static extern unsafe int _stat64i32(sbyte* path, _stat64i32* buffer);
 
     /// <summary>
     /// Flushes and frees the stream. The pointer is invalid afterwards, even when this returns an
@@ -394,7 +394,7 @@ internal partial class Module1 {
     [DllImport("_lock_file", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void _lock_file(_iobuf* p0);
+    internal static extern unsafe void _lock_file(_iobuf* file);
 
     /// <summary>
     /// The C standard requires this before any other operation on the stream.
@@ -402,7 +402,7 @@ internal partial class Module1 {
     [DllImport("setvbuf", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int setvbuf(_iobuf* p0, sbyte* p1, int p2, uint p3);
+    internal static extern unsafe int setvbuf(_iobuf* file, sbyte* buffer, int mode, uint size);
 
     /// <summary>
     /// The position must come from an earlier fgetpos on the same stream. It is an opaque 64-bit
@@ -420,7 +420,7 @@ internal partial class Module1 {
     [DllImport("?_Fiopen@std@@YAPAU_iobuf@@PBDHH@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe _iobuf* _Fiopen(sbyte* p0, int p1, int p2);
+    internal static extern unsafe _iobuf* _Fiopen(sbyte* filename, int mode, int prot);
 
     [DllImport("_amsg_exit@4", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -430,7 +430,7 @@ internal partial class Module1 {
     [DllImport("Sleep@4", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void Sleep(uint p0);
+    internal static extern void Sleep(uint milliseconds);
 
     /// <summary>
     /// The origin is 0, 1 or 2 for start, current position or end. The 64-bit offset reaches past 2
@@ -447,7 +447,7 @@ internal partial class Module1 {
     [DllImport("fgetc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int fgetc(_iobuf* p0);
+    internal static extern unsafe int fgetc(_iobuf* file);
 
     /// <summary>
     /// Returns 0 on success and EOF on a write error.
@@ -480,7 +480,7 @@ internal partial class Module1 {
     [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int hid_write(hid_device_* p0, byte* p1, uint p2);
+    internal static extern unsafe int hid_write(hid_device_* device, byte* data, uint length);
 
     /// <summary>
     /// The length is counted in wide characters, not bytes, and includes the terminator. C# char is
@@ -498,7 +498,7 @@ internal partial class Module1 {
     [DllImport("ungetc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int ungetc(int p0, _iobuf* p1);
+    internal static extern unsafe int ungetc(int ch, _iobuf* file);
 
     /// <summary>
     /// Opens the first device matching both IDs, or the device with that serial when the string
@@ -508,12 +508,12 @@ internal partial class Module1 {
     [DllImport("hidapi", CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe hid_device_* hid_open(ushort p0, ushort p1, char* p2);
+    internal static extern unsafe hid_device_* hid_open(ushort vendorId, ushort productId, char* serialNumber);
 
     [DllImport("_unlock_file", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void _unlock_file(_iobuf* p0);
+    internal static extern unsafe void _unlock_file(_iobuf* file);
 
     /// <summary>
     /// Releases the handle. It must not be used again afterwards, and each successful open needs
@@ -561,7 +561,7 @@ internal partial class Module1 {
     [DllImport("fputc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int fputc(int p0, _iobuf* p1);
+    internal static extern unsafe int fputc(int ch, _iobuf* file);
 
     /// <summary>
     /// Frees the whole list returned by hid_enumerate. Entries and strings read from it become
