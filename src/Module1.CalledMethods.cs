@@ -14,7 +14,7 @@ internal partial class Module1
 			void* ptr = (void*)(*(int*)_this);
 			if (_Newsize != 0U)
 			{
-				memmove((void*)_this, ptr, _Newsize);
+				memmove(_this, ptr, _Newsize);
 			}
 			@delete(ptr);
 		}
@@ -83,7 +83,7 @@ internal partial class Module1
 		sbyte* ptr = StringGrow((std.CharString*)_this, count);
 		if (count != 0U)
 		{
-			memmove((void*)ptr, (void*)(StringPtr((std.CharString*)_Right) + _Roff), count);
+			memmove(ptr, StringPtr((std.CharString*)_Right) + _Roff, count);
 		}
 		*(int*)((byte*)_this + 16) = (int)count;
 		ptr[count] = 0;

@@ -53,16 +53,11 @@ internal partial class Module1
 	internal static unsafe int NotEof(int* _Meta)
 	{
 		int meta = *_Meta;
-		int result;
 		if (meta == -1)
 		{
-			result = 0;
+			return 0;
 		}
-		else
-		{
-			result = meta;
-		}
-		return result;
+		return meta;
 	}
 
 	internal static int Eof()
@@ -703,7 +698,7 @@ internal partial class Module1
 	{
 		if (StreamBufferGPtr((std.StreamBuffer*)_this) != null
 			&& (uint)StreamBufferEBack((std.StreamBuffer*)_this) < (uint)StreamBufferGPtr((std.StreamBuffer*)_this)
-			&& (_Meta == -1 || (byte)(*((sbyte*)StreamBufferGPtr((std.StreamBuffer*)_this) - 1)) == _Meta))
+			&& (_Meta == -1 || (byte)(*(StreamBufferGPtr((std.StreamBuffer*)_this) - 1)) == _Meta))
 		{
 			StreamBufferGBackUp((std.StreamBuffer*)_this);
 			if (_Meta == -1)
@@ -725,7 +720,7 @@ internal partial class Module1
 			// read pointer already points into it, because a second byte would overwrite the
 			// first.
 			sbyte* putBack = (sbyte*)((byte*)_this + 68);
-			if ((sbyte*)StreamBufferGPtr((std.StreamBuffer*)_this) != putBack)
+			if (StreamBufferGPtr((std.StreamBuffer*)_this) != putBack)
 			{
 				*putBack = (sbyte)_Meta;
 				FileBufferResetBack(_this);
@@ -817,7 +812,7 @@ internal partial class Module1
 			uint count = (uint)(*(int*)((byte*)_Right + 16) + 1);
 			if (count != 0U)
 			{
-				memmove((void*)_this, (void*)_Right, count);
+				memmove(_this, _Right, count);
 			}
 		}
 		else
