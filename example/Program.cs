@@ -10,8 +10,8 @@ internal static class Example
 		Progress* progress = (Progress*)Module1.@new((uint)sizeof(Progress));
 		Console.WriteLine("Open: " + Module1.MarkIControllerOpen(controller));
 		Console.WriteLine("GetMaxDataSize: " + Module1.MarkIControllerGetMaxDataSize(controller));
-		std.CharString* ambientAudioPath = Module1.StringConstructFill((std.CharString*)Module1.@new(24U), 0U, 0);
-		std.CharString* scareAudioPath = Module1.StringConstructFill((std.CharString*)Module1.@new(24U), 0U, 0);
+		std.CharString* ambientAudioPath = Module1.StringConstructFill((std.CharString*)Module1.@new((uint)sizeof(std.CharString)), 0U, 0);
+		std.CharString* scareAudioPath = Module1.StringConstructFill((std.CharString*)Module1.@new((uint)sizeof(std.CharString)), 0U, 0);
 		Console.WriteLine("LoadAudio: " + Module1.MarkIControllerLoadAudio(controller, ambientAudioPath, scareAudioPath, 1000, progress));
 		int steps = Module1.MarkIControllerWait(controller, 2500, progress, false);
 		Console.WriteLine("Wait: " + steps + " steps, progress " + *(int*)progress);

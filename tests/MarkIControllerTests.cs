@@ -58,7 +58,7 @@ public unsafe class MarkIControllerTests
 	public void WaitCountsStepsAndReportsThemOnlyWhenNotCalculating()
 	{
 		MarkIController* controller = Controller();
-		Progress* progress = (Progress*)Module1.@new(4U);
+		Progress* progress = (Progress*)Module1.@new((uint)sizeof(Progress));
 		Stopwatch watch = Stopwatch.StartNew();
 		Assert.Equal(3, Module1.MarkIControllerWait(controller, 2500, progress, true));
 		Assert.Equal(0, *(int*)progress);

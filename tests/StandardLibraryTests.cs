@@ -20,7 +20,7 @@ public unsafe class StandardLibraryTests
 	public void MoveTakesInlineTextByCopyAndHeapTextByPointer()
 	{
 		std.CharString* inline = Native.Fill(5U, 'a');
-		std.CharString* moved = (std.CharString*)Module1.@new(24U);
+		std.CharString* moved = (std.CharString*)Module1.@new((uint)sizeof(std.CharString));
 		Module1.StringMoveConstruct(moved, inline);
 		Assert.Equal("aaaaa", Native.Text(moved));
 		Assert.Equal("", Native.Text(inline));
@@ -57,8 +57,8 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void PushBackGrowsAndRereadsItsOwnElementAfterMoving()
 	{
-		std.IntVector* vector = Module1.IntVectorConstruct((std.IntVector*)Module1.@new(12U));
-		int* value = (int*)Module1.@new(4U);
+		std.IntVector* vector = Module1.IntVectorConstruct((std.IntVector*)Module1.@new((uint)sizeof(std.IntVector)));
+		int* value = (int*)Module1.@new(sizeof(int));
 		for (*value = 0; *value < 10 || *(int*)((byte*)vector + 4) != *(int*)((byte*)vector + 8); *value += 1)
 		{
 			Module1.IntVectorPushBack(vector, value);
@@ -78,7 +78,7 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void ClearKeepsTheBuffer()
 	{
-		std.OutputPointerVector* vector = Module1.OutputPointerVectorConstruct((std.OutputPointerVector*)Module1.@new(12U));
+		std.OutputPointerVector* vector = Module1.OutputPointerVectorConstruct((std.OutputPointerVector*)Module1.@new((uint)sizeof(std.OutputPointerVector)));
 		Output** output = (Output**)Module1.@new(8U);
 		Module1.OutputPointerVectorPushBack(vector, output);
 		Module1.OutputPointerVectorPushBack(vector, output);
@@ -93,8 +93,8 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void SetKeepsStringsInOrderRefusesADuplicateAndCopies()
 	{
-		std.StringSet* set = Module1.StringSetConstruct((std.StringSet*)Module1.@new(8U));
-		std.StringSetInsertResult* result = (std.StringSetInsertResult*)Module1.@new(8U);
+		std.StringSet* set = Module1.StringSetConstruct((std.StringSet*)Module1.@new((uint)sizeof(std.StringSet)));
+		std.StringSetInsertResult* result = (std.StringSetInsertResult*)Module1.@new((uint)sizeof(std.StringSetInsertResult));
 		foreach (string text in new[] { "c", "a", "b" })
 		{
 			Module1.StringSetInsert(set, result, Native.String(text));
@@ -105,7 +105,7 @@ public unsafe class StandardLibraryTests
 		Assert.Equal("a", Native.Text(Module1.StringSetIteratorValue((std.StringSetIterator*)result)));
 		Assert.Equal(3, *(int*)((byte*)set + 4));
 
-		std.StringSet* copy = Module1.StringSetConstruct((std.StringSet*)Module1.@new(8U), set);
+		std.StringSet* copy = Module1.StringSetConstruct((std.StringSet*)Module1.@new((uint)sizeof(std.StringSet)), set);
 		Assert.Equal("a b c", Join(set));
 		Assert.Equal("a b c", Join(copy));
 	}
@@ -127,9 +127,9 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void BitsetKeepsTheLowEightBitsAndAssignsThroughAReference()
 	{
-		std.ByteBitset* bits = Module1.ByteBitsetConstruct((std.ByteBitset*)Module1.@new(4U), 0x105UL);
+		std.ByteBitset* bits = Module1.ByteBitsetConstruct((std.ByteBitset*)Module1.@new((uint)sizeof(std.ByteBitset)), 0x105UL);
 		Assert.Equal(5UL, Module1.ByteBitsetToULong(bits));
-		std.ByteBitset.reference* reference = (std.ByteBitset.reference*)Module1.@new(8U);
+		std.ByteBitset.reference* reference = (std.ByteBitset.reference*)Module1.@new((uint)sizeof(std.ByteBitset.reference));
 		*(int*)reference = (int)bits;
 		*(int*)((byte*)reference + 4) = 1;
 		Module1.ByteBitsetReferenceAssign(reference, true);
@@ -141,7 +141,7 @@ public unsafe class StandardLibraryTests
 
 	private static std.FileBuffer* Buffer(_iobuf* file, sbyte* get)
 	{
-		std.FileBuffer* buffer = (std.FileBuffer*)Module1.@new(84U);
+		std.FileBuffer* buffer = (std.FileBuffer*)Module1.@new((uint)sizeof(std.FileBuffer));
 		Module1.FileBufferInit(buffer, file, std.FileBuffer._Initfl._Newfl);
 		*(int*)((byte*)buffer + 4) = (int)get;
 		*(int*)((byte*)buffer + 8) = (int)(get + 1);
@@ -190,7 +190,7 @@ public unsafe class StandardLibraryTests
 	public void OutputStreamOpensANewFileAndUnbufferedWritesReadBack()
 	{
 		string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		std.OutputFileStream* stream = (std.OutputFileStream*)Module1.@new(164U);
+		std.OutputFileStream* stream = (std.OutputFileStream*)Module1.@new((uint)sizeof(std.OutputFileStream));
 		Module1.OutputFileStreamOpen(stream, Native.String(path), 0, 0);
 		Assert.Equal(0, *(int*)((byte*)stream + 120));
 		std.FileBuffer* buffer = (std.FileBuffer*)((byte*)stream + 4);
@@ -209,11 +209,11 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void OutputStreamSetsFailbitWhereTheFileWontOpenOrIsOpenAlready()
 	{
-		std.OutputFileStream* stream = (std.OutputFileStream*)Module1.@new(164U);
+		std.OutputFileStream* stream = (std.OutputFileStream*)Module1.@new((uint)sizeof(std.OutputFileStream));
 		Module1.OutputFileStreamOpen(stream, Native.String("/nonexistent/dir/file"), 0, 0);
 		Assert.Equal(2, *(int*)((byte*)stream + 120));
 
-		stream = (std.OutputFileStream*)Module1.@new(164U);
+		stream = (std.OutputFileStream*)Module1.@new((uint)sizeof(std.OutputFileStream));
 		string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Module1.OutputFileStreamOpen(stream, Native.String(path), 0, 0);
 		Module1.OutputFileStreamOpen(stream, Native.String(path), 0, 0);
@@ -223,7 +223,7 @@ public unsafe class StandardLibraryTests
 	[Fact]
 	public void SetBufferWithoutAFileFails()
 	{
-		std.FileBuffer* buffer = (std.FileBuffer*)Module1.@new(84U);
+		std.FileBuffer* buffer = (std.FileBuffer*)Module1.@new((uint)sizeof(std.FileBuffer));
 		Module1.FileBufferInit(buffer, null, std.FileBuffer._Initfl._Newfl);
 		Assert.True(Module1.FileBufferSetBuffer(buffer, null, 0L) == null);
 	}
@@ -233,7 +233,7 @@ public unsafe class StandardLibraryTests
 	{
 		string path = Path.GetTempFileName();
 		File.WriteAllBytes(path, new byte[1234]);
-		stat* status = (stat*)Module1.@new(48U);
+		stat* status = (stat*)Module1.@new((uint)sizeof(stat));
 		Assert.Equal(0, Module1.StatFile(Native.Chars(Native.String(path)), status));
 		Assert.Equal(1234, *(int*)((byte*)status + 20));
 		Assert.Equal(-1, Module1.StatFile(Native.Chars(Native.String("/nonexistent/file")), status));
